@@ -38,6 +38,7 @@ public class EntityLaserBoltScript : WorldEntityBehaviour {
                             World.StatScore += 100;
 
                             World.CreateExplosion(ws.ObjectC.transform.position, Quaternion.identity);
+                            World.CreateEntity(World.PrefabTurretSmoke, ws.ObjectC.transform.position, Quaternion.identity);
                             // Shake falls off with camera distance: 15 at distance 0, 7.5 at 25,
                             // and 0 from 50 units out.
                             World.JitterShip((1 - Mathf.Min(1, ((ws.ObjectC.transform.position - World.PrimaryCamera.transform.position).magnitude / 50))) * 15);
