@@ -56,7 +56,7 @@ public static class Program
                 Input.SetAxis(axis[0], float.Parse(axis[1], CultureInfo.InvariantCulture));
                 break;
             case "type":
-                InputField.Focused.text += rest;
+                (InputField.Focused ?? throw new ArgumentException("no input field has the focus")).text += rest;
                 break;
             case "click":
                 bool right = rest.EndsWith(" right");
@@ -110,7 +110,7 @@ public static class Program
             return screen;
         screen += "  Level number on the launch door: " + world.LaunchDoorLevelNum.GetComponent<TextMesh>().text + "\n";
         Transform ship = world.PrimaryCamera.transform;
-        screen += string.Format("  Ship at {0}, heading {1}, speed {2:F1}, height over ground {3:F1}\n", ship.position, ship.forward, world.ShipVelocity, world.GroundDistance);
+        screen += string.Format("  Ship at {0}, heading {1}, up {2}, speed {3:F1}, height over ground {4:F1}\n", ship.position, ship.forward, ship.up, world.ShipVelocity, world.GroundDistance);
         if (world.WorldEntityGroup.gameObject.activeInHierarchy)
             foreach (WorldEntity e in world.Entities.Where(e => !e.IsDestroyed()))
                 screen += string.Format("  {0} at {1}, {2:F1} away\n", e.ObjectC.name, e.Position, e.DistanceToPlayer());

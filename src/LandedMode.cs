@@ -77,6 +77,7 @@ public class LandedMode : AtmosphereMode
         {
             // On the ground only yaw and pitch respond, both at twice the axis value.
             World.InputYaw = Input.GetAxis("Horizontal") * 2f;
+            World.InputRoll = 0;
             World.InputPitch = (WorldSettings.Controls.InvertY ? -Input.GetAxis("Vertical") : Input.GetAxis("Vertical")) * 2f;
         }
     }

@@ -28,6 +28,8 @@ public class LandingTests
         world = Landed();
         Assert.Contains("[Landed]", Play.Screen);
         Assert.InRange(world.GroundDistance, 0, 0.5f);
+        // On the ground only yaw and pitch respond: the landed ship does not go on rolling.
+        Play.Run("frames 120");
         Assert.InRange(world.PrimaryCamera.transform.forward.y, -0.1f, 0.1f);
         Assert.InRange(world.PrimaryCamera.transform.right.y, -0.1f, 0.1f);
     }

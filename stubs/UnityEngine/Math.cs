@@ -101,7 +101,16 @@ namespace UnityEngine
             return q;
         }
 
-        public Quaternion Inverse => new Quaternion(-x, -y, -z, w);
+        public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
+
+        public Quaternion normalized
+        {
+            get
+            {
+                float m = (float)Math.Sqrt(x * x + y * y + z * z + w * w);
+                return new Quaternion(x / m, y / m, z / m, w / m);
+            }
+        }
 
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
             a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
@@ -111,7 +120,7 @@ namespace UnityEngine
 
         public static Vector3 operator *(Quaternion q, Vector3 v)
         {
-            Quaternion p = q * new Quaternion(v.x, v.y, v.z, 0) * q.Inverse;
+            Quaternion p = q * new Quaternion(v.x, v.y, v.z, 0) * Inverse(q);
             return new Vector3(p.x, p.y, p.z);
         }
     }

@@ -198,21 +198,21 @@ namespace UnityEngine
         public Vector3 position
         {
             get => parent is null ? localPosition : parent.position + parent.rotation * localPosition;
-            set => localPosition = parent is null ? value : parent.rotation.Inverse * (value - parent.position);
+            set => localPosition = parent is null ? value : Quaternion.Inverse(parent.rotation) * (value - parent.position);
         }
 
         public Quaternion rotation
         {
             get => parent is null ? localRotation : parent.rotation * localRotation;
-            set => localRotation = parent is null ? value : parent.rotation.Inverse * value;
+            set => localRotation = parent is null ? value : Quaternion.Inverse(parent.rotation) * value;
         }
 
         public Vector3 forward => rotation * Vector3.forward;
         public Vector3 up => rotation * Vector3.up;
         public Vector3 right => rotation * Vector3.right;
 
-        public void Rotate(Vector3 eulers) => localRotation = localRotation * Quaternion.Euler(eulers);
-        public void Rotate(Vector3 axis, float angle) => localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
+        public void Rotate(Vector3 eulers) => localRotation = (localRotation * Quaternion.Euler(eulers)).normalized;
+        public void Rotate(Vector3 axis, float angle) => localRotation = (localRotation * Quaternion.AngleAxis(angle, axis)).normalized;
 
         public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
 

@@ -32,6 +32,7 @@ namespace UnityEngine
             Objects.ForEach(o => o.MarkDestroyed());
             Objects.Clear();
             PendingDestroy.Clear();
+            SceneManager.pending = null;
             Input.Reset();
             Time.time = 0;
             Application.IsQuitting = false;
