@@ -42,9 +42,9 @@ public static class Scenes
     {
         TitleScript title = Make<TitleScript>("Title", null);
         Canvas canvas = Make<Canvas>("Canvas", null);
-        Make("Play", canvas.transform, typeof(RectTransform), typeof(Text), typeof(Button));
-        canvas.transform.Find("Play").GetComponent<Text>().text = "Play";
-        canvas.transform.Find("Play").GetComponent<Button>().onClick.AddListener(title.PlayClick);
+        GameObject play = Make("Play", canvas.transform, typeof(RectTransform), typeof(Text), typeof(Button));
+        play.GetComponent<Text>().text = "Play";
+        play.GetComponent<Button>().onClick.AddListener(title.PlayClick);
     }
 
     static void BuildGame()
@@ -56,8 +56,7 @@ public static class Scenes
         w.Cockpit = Make("Cockpit", w.PrimaryCamera.transform);
         w.CockpitViewOverlay = Make("Cockpit View Overlay", w.PrimaryCamera.transform, typeof(Renderer));
         w.SkyboxCamera = Make<Camera>("Skybox Camera", null);
-        RenderFogReplacer fogReplacer = w.SkyboxCamera.gameObject.AddComponent<RenderFogReplacer>();
-        fogReplacer.ReplaceFogEnabled = false;
+        w.SkyboxCamera.gameObject.AddComponent<RenderFogReplacer>();
         w.SunLight = Make<Light>("Sun Light", null).gameObject;
         w.SunLight.transform.rotation = Quaternion.Euler(new Vector3(45, 0, 0));
         w.SkyContainer = Make("Sky Container", null);
