@@ -5,7 +5,6 @@ namespace UnityEngine
 {
     public struct RaycastHit
     {
-        public Vector3 point;
         public float distance;
     }
 
@@ -28,7 +27,7 @@ namespace UnityEngine
                     Vector3 point = Vector3.Lerp(start, end, t);
                     float distance = Vector3.Distance(start, point);
                     if (distance < hitInfo.distance)
-                        hitInfo = new RaycastHit { point = point, distance = distance };
+                        hitInfo = new RaycastHit { distance = distance };
                 }
             }
             return hitInfo.distance != float.MaxValue;

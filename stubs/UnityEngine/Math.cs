@@ -66,7 +66,6 @@ namespace UnityEngine
 
         // Unity turns about z, then x, then y.
         public static Quaternion Euler(Vector3 euler) => AngleAxis(euler.y, Vector3.up) * AngleAxis(euler.x, Vector3.right) * AngleAxis(euler.z, Vector3.forward);
-        public static Quaternion Euler(float x, float y, float z) => Euler(new Vector3(x, y, z));
 
         public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
         {
