@@ -148,7 +148,7 @@ public class MenuHandler
             World.Cooldown(ref menuSelectionChangeCooldown);
 
             // Check for keyboard controls
-            if (World.IsCool(menuSelectionChangeCooldown) && Input.GetAxis("Vertical") < -0.25f)
+            if (World.IsCool(menuSelectionChangeCooldown) && Input.GetAxis("Vertical") > 0.25f)
             {
                 if (this.ActiveMenu.SelectedIndex > 0)
                 {
@@ -157,7 +157,7 @@ public class MenuHandler
                     World.AudioMenuUp.Play();
                 }
             }
-            else if (World.IsCool(menuSelectionChangeCooldown) && Input.GetAxis("Vertical") > 0.25f)
+            else if (World.IsCool(menuSelectionChangeCooldown) && Input.GetAxis("Vertical") < -0.25f)
             {
                 if (this.ActiveMenu.SelectedIndex < this.ActiveMenu.Items.Count - 1)
                 {

@@ -21,7 +21,7 @@ public class TitleTests
     {
         Play.Game();
 
-        Play.Run("axis Vertical 1", "frames 1", "axis Vertical 0", "press Submit");
+        Play.Run("axis Vertical -1", "frames 1", "axis Vertical 0", "press Submit");
         Assert.Contains("[Invert Y: Off]", Play.Screen);
 
         Play.Run("axis Horizontal 1", "frames 14", "axis Horizontal 0", "frames 1");
@@ -32,7 +32,7 @@ public class TitleTests
 
         Play.Run("press Cancel");
         Assert.Contains("[Options]", Play.Screen);
-        Play.Run("axis Vertical 1", "frames 15", "axis Vertical 0", "press Submit");
+        Play.Run("axis Vertical -1", "frames 15", "axis Vertical 0", "press Submit");
         Assert.True(Application.IsQuitting);
     }
 
