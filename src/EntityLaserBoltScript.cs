@@ -17,33 +17,33 @@ public class EntityLaserBoltScript : WorldEntityBehaviour {
 
         bool destroyed = false;
 
-        foreach (WorldEntity ws in World.Entities) {
-            if (!ws.IsDestroyed()) {
+        foreach (WorldEntity target in World.Entities) {
+            if (!target.IsDestroyed()) {
 
                 // The hit radius grows with the previous frame's travel, so a fast bolt cannot
                 // step over a target between frames. It is capped at Speed/20 and floored at 1. At
                 // Speed 60 and 1 unit moved it is max(min(3, 1), 1) = 1.
                 float targetRadius = Mathf.Max(Mathf.Min(Speed / 20f, lastMoveDistance), 1);
 
-                if (ws.ObjectC.GetComponent<EntityTurretScript>() != null) {
-                    EntityTurretScript es = ws.ObjectC.GetComponent<EntityTurretScript>();
+                if (target.ObjectC.GetComponent<EntityTurretScript>() != null) {
+                    EntityTurretScript turret = target.ObjectC.GetComponent<EntityTurretScript>();
 
-                    if (Mathf.Abs((ws.ObjectC.transform.position - Entity.ObjectC.transform.position).magnitude) < targetRadius) {
-                        es.Health -= Damage;
-                        if (es.Health <= 0) {
-                            Debug.Log($"Player destroyed Turret at {ws.ObjectC.transform.position}");
+                    if (Mathf.Abs((target.ObjectC.transform.position - Entity.ObjectC.transform.position).magnitude) < targetRadius) {
+                        turret.Health -= Damage;
+                        if (turret.Health <= 0) {
+                            Debug.Log($"Player destroyed Turret at {target.ObjectC.transform.position}");
 
                             World.ShowGoodMessage("Turret Destroyed");
                             World.StatEnemiesDestroyed += 1;
                             World.StatScore += 100;
 
-                            World.CreateExplosion(ws.ObjectC.transform.position, Quaternion.identity);
-                            World.CreateEntity(World.PrefabTurretSmoke, ws.ObjectC.transform.position, Quaternion.identity);
+                            World.CreateExplosion(target.ObjectC.transform.position, Quaternion.identity);
+                            World.CreateEntity(World.PrefabTurretSmoke, target.ObjectC.transform.position, Quaternion.identity);
                             // Shake falls off with camera distance: 15 at distance 0, 7.5 at 25,
                             // and 0 from 50 units out.
-                            World.JitterShip((1 - Mathf.Min(1, ((ws.ObjectC.transform.position - World.PrimaryCamera.transform.position).magnitude / 50))) * 15);
+                            World.JitterShip((1 - Mathf.Min(1, ((target.ObjectC.transform.position - World.PrimaryCamera.transform.position).magnitude / 50))) * 15);
 
-                            ws.Destroy();
+                            target.Destroy();
                         }
                         else {
                             // The strike effect is placed one frame's travel back along the bolt
@@ -60,22 +60,22 @@ public class EntityLaserBoltScript : WorldEntityBehaviour {
                     }
 
                 }
-                else if (ws.ObjectC.GetComponent<EntitySaucerScript>() != null) {
-                    EntitySaucerScript es = ws.ObjectC.GetComponent<EntitySaucerScript>();
+                else if (target.ObjectC.GetComponent<EntitySaucerScript>() != null) {
+                    EntitySaucerScript saucer = target.ObjectC.GetComponent<EntitySaucerScript>();
 
-                    if (Mathf.Abs((ws.ObjectC.transform.position - Entity.ObjectC.transform.position).magnitude) < targetRadius) {
-                        es.Health -= Damage;
-                        if (es.Health <= 0) {
-                            Debug.Log($"Player destroyed Saucer at {ws.ObjectC.transform.position}");
+                    if (Mathf.Abs((target.ObjectC.transform.position - Entity.ObjectC.transform.position).magnitude) < targetRadius) {
+                        saucer.Health -= Damage;
+                        if (saucer.Health <= 0) {
+                            Debug.Log($"Player destroyed Saucer at {target.ObjectC.transform.position}");
                             World.ShowGoodMessage("Saucer Destroyed");
                             World.StatEnemiesDestroyed += 1;
                             World.StatScore += 250;
-                            World.CreateExplosion(ws.ObjectC.transform.position, Quaternion.identity);
-                            World.JitterShip((1 - Mathf.Min(1, ((ws.ObjectC.transform.position - World.PrimaryCamera.transform.position).magnitude / 50))) * 15);
+                            World.CreateExplosion(target.ObjectC.transform.position, Quaternion.identity);
+                            World.JitterShip((1 - Mathf.Min(1, ((target.ObjectC.transform.position - World.PrimaryCamera.transform.position).magnitude / 50))) * 15);
                             // Killing a saucer sets the shared saucer respawn delay to between 70
                             // and 110 seconds.
                             World.SaucerSpawnCooldown = UnityEngine.Random.Range(70f, 110f);
-                            ws.Destroy();
+                            target.Destroy();
                         }
                         else {
                             World.CreateLaserStrike((transform.position - transform.forward * Speed * Time.deltaTime), Quaternion.identity);
