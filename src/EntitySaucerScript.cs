@@ -72,7 +72,7 @@ public class EntitySaucerScript : WorldEntityBehaviour {
                 }
             }
             else {
-                if (World.IsCool(ChangeTargetPositionCooldown) == true) {
+                if (World.IsCool(ChangeTargetPositionCooldown)) {
                     // The saucer wanders when the player is unavailable or more than 50 units
                     // away. Otherwise it retargets on the player every 0.1 seconds.
                     if (!World.ShipSystemsOn || World.ShipDestroyed || Entity.DistanceToPlayer() > 50) {
@@ -88,10 +88,10 @@ public class EntitySaucerScript : WorldEntityBehaviour {
 
             // Each axis moves at a fixed speed toward the target, never proportionally. Near the
             // target it jitters across it.
-            float pitch = TargetPosition.x > Entity.Position.x ? SpeedHorz : -SpeedHorz;
+            float xThrust = TargetPosition.x > Entity.Position.x ? SpeedHorz : -SpeedHorz;
             float verticalThrust = TargetPosition.y > Entity.Position.y ? SpeedVert : -SpeedVert;
-            float horizontalThrust = TargetPosition.z > Entity.Position.z ? SpeedHorz : -SpeedHorz;
-            Entity.Position += new Vector3(pitch, verticalThrust, horizontalThrust) * Time.deltaTime;
+            float zThrust = TargetPosition.z > Entity.Position.z ? SpeedHorz : -SpeedHorz;
+            Entity.Position += new Vector3(xThrust, verticalThrust, zThrust) * Time.deltaTime;
 
             // Saucers never fly below height 15.
             if (Entity.Position.y < 15) {
