@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Shared global flags for the whole game; none of the shown entity scripts read them.
+/// Shared global flags for the whole game.
 /// </summary>
 public static class Common {
     public static bool DebugMode = false;

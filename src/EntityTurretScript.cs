@@ -1,5 +1,4 @@
 using UnityEngine;
-using Color = UnityEngine.Color;
 
 public class EntityTurretScript : WorldEntityBehaviour {
     public float Health = 1000;

@@ -33,7 +33,7 @@ public class MenuHandler
     public void Clear()
     {
         foreach (GameObject obj in menuObjects)
-            Object.Destroy(obj.gameObject);
+            Object.Destroy(obj);
         menuObjects.Clear();
     }
 

@@ -88,7 +88,6 @@ namespace UnityEngine
         private bool active = true;
 
         public Transform transform { get; private set; }
-        public GameObject gameObject => this;
 
         /// <summary>
         /// A RectTransform among the types takes the place of the plain Transform, as in Unity.
